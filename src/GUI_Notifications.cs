@@ -20,6 +20,20 @@ public class GUI_Notifications : MonoBehaviour {
     public Prices[] carsPrices;
     public Prices[] gameModePrices;
 
+    void Start()
+    {
+        // Once a session, the notice shows when an item is affordable.
+        if (!onceCheck && (CheckForCars() || CheckForLocations()))
+        {
+            onceCheck = true;
+            notificationPanelTween.PlayForward();
+            for (int i = 0; i < notificationChildrens.Length; i++)
+            {
+                notificationChildrens[i].alpha = 1;
+            }
+        }
+    }
+
     public void OkayButton()
     {
         for (int i = 0; i < notificationChildrens.Length; i++)
@@ -59,17 +73,17 @@ public class GUI_Notifications : MonoBehaviour {
                         }
                         else
                         {
-                            return false;
+                            continue;
                         }
                     }
                     else
                     {
-                        return false;
+                        continue;
                     }
                 }
                 else
                 {
-                    return false;
+                    continue;
                 }
             }
             return false;
@@ -96,17 +110,17 @@ public class GUI_Notifications : MonoBehaviour {
                         }
                         else
                         {
-                            return false;
+                            continue;
                         }
                     }
                     else
                     {
-                        return false;
+                        continue;
                     }
                 }
                 else
                 {
-                    return false;
+                    continue;
                 }
             }
             return false;

@@ -8,7 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs: the start, the tutorials, the notices, silver coins and fuel.
+/// The menu's jobs: the start, the tutorials, the notices, silver coins, fuel and the affordable
+/// item notice.
 /// </summary>
 public class MenuTests : SceneTest
 {
@@ -249,5 +250,71 @@ public class MenuTests : SceneTest
 		Make<Fuel_Refill>().refillTimer = Make<UILabel>();
 		Frames(3, 1);
 		Assert.Equal(3, PlayerPrefs.GetInt("FUEL"));
+	}
+
+	GUI_Notifications Affordable(int gold, int silver)
+	{
+		PlayerPrefs.SetInt("Currency", gold);
+		PlayerPrefs.SetInt("AWARDPOINTS", silver);
+		PlayerPrefs.SetInt("Car0", 1);
+		GUI_Notifications notifications = Make<GUI_Notifications>();
+		notifications.carsPrices = new[] { Price(0, 0, "Car0"), Price(100, 0, "Car1"), Price(0, 100, "Car2"), Price(50, 50, "Car3") };
+		notifications.gameModePrices = new[] { Price(100, 0, "Mode0"), Price(50, 50, "Mode1") };
+		notifications.notificationPanelTween = Make<TweenAlpha>();
+		notifications.notificationChildrens = Make<UIWidget>(2);
+		Array.ForEach(notifications.notificationChildrens, w => w.alpha = 0);
+		Engine.Frame(0.02f);
+		return notifications;
+	}
+
+	static GUI_Notifications.Prices Price(int gold, int silver, string item)
+	{
+		return new GUI_Notifications.Prices { goldPrice = gold, silverPrice = silver, itemName = item };
+	}
+
+	[Fact]
+	public void AffordableItemBehindOwnedOrCostlierOnesShowsTheNoticeOnce()
+	{
+		GUI_Notifications notifications = Affordable(60, 60);
+		Assert.True(notifications.CheckForCars());
+		Assert.True(notifications.CheckForLocations());
+		Assert.Equal(1, notifications.notificationPanelTween.tweenFactor);
+		Assert.All(notifications.notificationChildrens, w => Assert.Equal(1, w.alpha));
+
+		Assert.Equal(0, Affordable(60, 60).notificationPanelTween.tweenFactor);
+	}
+
+	[Fact]
+	public void TooLittleGoldOrSilverFindsNothing()
+	{
+		GUI_Notifications notifications = Affordable(40, 60);
+		Assert.False(notifications.CheckForCars());
+		Assert.Equal(0, notifications.notificationPanelTween.tweenFactor);
+		PlayerPrefs.SetInt("Currency", 60);
+		PlayerPrefs.SetInt("AWARDPOINTS", 40);
+		Assert.False(notifications.CheckForCars());
+		Assert.False(notifications.CheckForLocations());
+	}
+
+	[Fact]
+	public void NoticeButtonsSaveTheirFlags()
+	{
+		GUI_Notifications notifications = Affordable(60, 60);
+		notifications.OkayButton();
+		Assert.Equal(0, notifications.notificationPanelTween.tweenFactor);
+		Assert.Equal(1, PlayerPrefs.GetInt("NotificationInteractCar"));
+		Assert.Equal(1, PlayerPrefs.GetInt("NotificationInteractMode"));
+		Assert.False(notifications.CheckForCars());
+
+		PlayerPrefs.DeleteAll();
+		notifications.GarageButton();
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1, PlayerPrefs.GetInt("MainMenuGarage"));
+		Assert.Equal(1, PlayerPrefs.GetInt("NotificationInteractCar"));
+		Application.loadedLevel = 0;
+		notifications.ModeSelectionButton();
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1, PlayerPrefs.GetInt("MainMenuModeSelection"));
+		Assert.Equal(1, PlayerPrefs.GetInt("NotificationInteractMode"));
 	}
 }
