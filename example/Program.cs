@@ -19,6 +19,11 @@ public static class Program
 		return Enumerable.Range(0, count).Select(i => Make<T>(name + i)).ToArray();
 	}
 
+	static GameObject[] Objects(string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i => new GameObject(name + i)).ToArray();
+	}
+
 	static void Frames(int count, float seconds)
 	{
 		for (int i = 0; i < count; i++)
@@ -46,7 +51,7 @@ public static class Program
 		GUI_Tutorial02 tutorial02 = tutorial01.gameObject.AddComponent<GUI_Tutorial02>();
 		tutorial01.thisPanel = tutorial02.thisPanel = Make<UIPanel>("TutorialPanel");
 		tutorial01.thisPanel.alpha = 0;
-		GameObject[] steps = Make<Transform>("Step", 4).Select(t => t.gameObject).ToArray();
+		GameObject[] steps = Objects("Step", 4);
 		Array.ForEach(steps, s => s.SetActive(false));
 		tutorial01.steps = steps;
 		tutorial01.secondStepRot = Make<TweenRotation>("SecondStep");
@@ -112,18 +117,18 @@ public static class Program
 		gameplay.thisPanelTween = Make<TweenAlpha>("TutorialPanel");
 		gameplay.mainmenu = Make<TweenAlpha>("MainMenu");
 		gameplay.pausePanel = Make<TweenAlpha>("PausePanel");
-		GameObject[] pages = Make<Transform>("Page", 4).Select(t => t.gameObject).ToArray();
+		GameObject[] pages = Objects("Page", 4);
 		Array.ForEach(pages, p => p.SetActive(false));
 		gameplay.tutorial01 = pages[0];
 		gameplay.tutorial02 = pages[1];
 		gameplay.tutorial03 = pages[2];
 		gameplay.tutorial04 = pages[3];
-		gameplay.images = Make<Transform>("Image", 3).Select(t => t.gameObject).ToArray();
+		gameplay.images = Objects("Image", 3);
 		gameplay.descriptions = new string[] { "Tilt the phone to steer", "Turn the wheel to steer", "Press the arrows to steer" };
 		gameplay.descriptionLabel = Make<UILabel>("Description");
-		gameplay.arrows = Make<Transform>("Arrow", 5).Select(t => t.gameObject).ToArray();
+		gameplay.arrows = Objects("Arrow", 5);
 		gameplay.arrowsRotation = Make<TweenRotation>("ArrowRotation", 5);
-		gameplay.buttonNames = Make<Transform>("ButtonName", 4).Select(t => t.gameObject).ToArray();
+		gameplay.buttonNames = Objects("ButtonName", 4);
 		gameplay.buttons = Make<UI2DSprite>("Button", 5);
 		gameplay.blackBG = new GameObject("BlackBG");
 		Frames(25, 0.1f);
