@@ -133,7 +133,8 @@ namespace UnityEngine
 
 		public void Invoke(string method, float delay)
 		{
-			Engine.timers.Add(new Engine.Timer { owner = this, method = method, due = Engine.time + delay, repeat = -1 });
+			// A negative repeat runs once
+			InvokeRepeating(method, delay, -1);
 		}
 
 		public void InvokeRepeating(string method, float delay, float repeat)

@@ -21,9 +21,7 @@ public class MenuTests : SceneTest
 		Assert.True(FirstStartScene.showTutorial);
 		Assert.Equal(1, Application.loadedLevel);
 
-		Engine.Reset();
-		FirstStartScene.showTutorial = false;
-		Application.loadedLevel = 0;
+		Launch();
 		Make<FirstStartScene>();
 		Engine.Frame(0.02f);
 		Assert.False(FirstStartScene.showTutorial);
