@@ -140,9 +140,9 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void RaceButton()
 	{
-		// Each button handler only advances the walkthrough until CameraChangeButton saves
-		// ButtonTutorial as 1.
-		if (PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		// Each button handler only advances the walkthrough once LastContinueButton saves
+		// GameplayTutorial as 1, and until CameraChangeButton saves ButtonTutorial as 1.
+		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
 		{
 			arrows[0].SetActive(false);
 			arrows[1].SetActive(true);
@@ -156,7 +156,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void BrakeButton()
 	{
-		if (PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
 		{
 			arrows[1].SetActive(false);
 			arrows[2].SetActive(true);
@@ -170,7 +170,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void NosButton()
 	{
-		if (PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
 		{
 			arrows[2].SetActive(false);
 			arrows[3].SetActive(true);
@@ -184,7 +184,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void HornButton()
 	{
-		if (PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
 		{
 			arrows[3].SetActive(false);
 			arrows[4].SetActive(true);
@@ -198,7 +198,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void CameraChangeButton()
 	{
-		if (PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
 		{
 			PlayerPrefs.SetInt("ButtonTutorial", 1);
 			arrows[4].SetActive(false);

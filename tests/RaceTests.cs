@@ -38,6 +38,11 @@ public class RaceTests : SceneTest
 	{
 		GUI_TutorialGameplay tutorial = GameplayTutorial();
 		Assert.False(tutorial.tutorial01.activeSelf);
+		// Buttons pressed before the walkthrough starts neither show it nor end it.
+		tutorial.RaceButton();
+		tutorial.CameraChangeButton();
+		Assert.False(tutorial.arrows[1].activeSelf);
+		Assert.False(PlayerPrefs.HasKey("ButtonTutorial"));
 		Frames(3, 0.1f);
 		Assert.True(tutorial.tutorial01.activeSelf);
 		Assert.Equal(0, Time.timeScale);
