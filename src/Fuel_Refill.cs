@@ -21,12 +21,11 @@ public class Fuel_Refill : MonoBehaviour {
         if (PlayerPrefs.GetInt("FUEL") < 10) {
             // FuelTime is written with Convert.ToString and read with Convert.ToDateTime. Both use
             // the current culture's date format.
-            DateTime varDate = Convert.ToDateTime(PlayerPrefs.GetString("FuelTime"));
-            DateTime varDate1 = DateTime.Now;
-            TimeSpan varDate2 = varDate1.Subtract(varDate);
+            DateTime fuelTime = Convert.ToDateTime(PlayerPrefs.GetString("FuelTime"));
+            TimeSpan elapsed = DateTime.Now.Subtract(fuelTime);
 
             // A gap of a day or more refills the tank to the cap.
-            if (varDate2.Days >= 1)
+            if (elapsed.Days >= 1)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 10);
                 if (PlayerPrefs.GetInt("FUEL") > 10) {
@@ -36,7 +35,7 @@ public class Fuel_Refill : MonoBehaviour {
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
             else 
-            if (varDate2.TotalMinutes >= 50) {
+            if (elapsed.TotalMinutes >= 50) {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 10);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
                 {
@@ -47,7 +46,7 @@ public class Fuel_Refill : MonoBehaviour {
                 // from this moment.
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 45)
+            else if (elapsed.TotalMinutes >= 45)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 9);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -57,7 +56,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 40)
+            else if (elapsed.TotalMinutes >= 40)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 8);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -67,7 +66,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 35)
+            else if (elapsed.TotalMinutes >= 35)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 7);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -77,7 +76,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 30)
+            else if (elapsed.TotalMinutes >= 30)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 6);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -87,7 +86,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 25)
+            else if (elapsed.TotalMinutes >= 25)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 5);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -97,7 +96,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 20)
+            else if (elapsed.TotalMinutes >= 20)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 4);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -107,7 +106,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 15)
+            else if (elapsed.TotalMinutes >= 15)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 3);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -117,7 +116,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 10)
+            else if (elapsed.TotalMinutes >= 10)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 2);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -127,7 +126,7 @@ public class Fuel_Refill : MonoBehaviour {
                 string newValue = Convert.ToString(DateTime.Now);
                 PlayerPrefs.SetString("FuelTime", newValue);
             }
-            else if (varDate2.TotalMinutes >= 5)
+            else if (elapsed.TotalMinutes >= 5)
             {
                 PlayerPrefs.SetInt("FUEL", PlayerPrefs.GetInt("FUEL") + 1);
                 if (PlayerPrefs.GetInt("FUEL") > 10)
@@ -140,7 +139,7 @@ public class Fuel_Refill : MonoBehaviour {
             else {
                 // The countdown runs to the 5-minute mark. For example, 1 min 20 s elapsed shows
                 // "03 : 39".
-                refillTimer.text = (4 - varDate2.Minutes).ToString("D2") + " : " + (59 - varDate2.Seconds).ToString("D2");
+                refillTimer.text = (4 - elapsed.Minutes).ToString("D2") + " : " + (59 - elapsed.Seconds).ToString("D2");
             }
         } else {
             // The countdown is hidden when the tank holds 10 or more.
