@@ -31,8 +31,7 @@ public class Fuel_Refill : MonoBehaviour {
                 if (PlayerPrefs.GetInt("FUEL") > 10) {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else 
             if (elapsed.TotalMinutes >= 50) {
@@ -41,10 +40,9 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
                 // After any refill, FuelTime is reset to now and the next 5-minute period starts
                 // from this moment.
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 45)
             {
@@ -53,8 +51,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 40)
             {
@@ -63,8 +60,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 35)
             {
@@ -73,8 +69,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 30)
             {
@@ -83,8 +78,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 25)
             {
@@ -93,8 +87,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 20)
             {
@@ -103,8 +96,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 15)
             {
@@ -113,8 +105,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 10)
             {
@@ -123,8 +114,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else if (elapsed.TotalMinutes >= 5)
             {
@@ -133,8 +123,7 @@ public class Fuel_Refill : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("FUEL", 10);
                 }
-                string newValue = Convert.ToString(DateTime.Now);
-                PlayerPrefs.SetString("FuelTime", newValue);
+                PlayerPrefs.SetString("FuelTime", Convert.ToString(DateTime.Now));
             }
             else {
                 // The countdown runs to the 5-minute mark. For example, 1 min 20 s elapsed shows
