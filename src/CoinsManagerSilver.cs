@@ -7,7 +7,7 @@ public class CoinsManagerSilver : MonoBehaviour {
     public UILabel coinsLabel;
     private string originalText;
     private float speed;
-    private float originalValue;
+    private float shownValue;
     float targetValue;
     private bool actNow;
     public bool endedAnimation;
@@ -19,7 +19,7 @@ public class CoinsManagerSilver : MonoBehaviour {
     void Start () {
         // The label and the running value start from the saved balance.
         coinsLabel.text = PlayerPrefs.GetInt("AWARDPOINTS").ToString("N0");
-        originalValue = PlayerPrefs.GetInt("AWARDPOINTS");
+        shownValue = PlayerPrefs.GetInt("AWARDPOINTS");
     }
 	
 	// Update is called once per frame
@@ -32,32 +32,32 @@ public class CoinsManagerSilver : MonoBehaviour {
         }
         // Unscaled time keeps the count running while timeScale is 0. The step is value * 0.5 per
         // second, so any change takes about 2 seconds. For example, +1000 moves 500 per second.
-        originalValue = Mathf.MoveTowards(originalValue, targetValue, Time.unscaledDeltaTime * speed);
-        coinsLabel.text = originalValue.ToString("N0");
+        shownValue = Mathf.MoveTowards(shownValue, targetValue, Time.unscaledDeltaTime * speed);
+        coinsLabel.text = shownValue.ToString("N0");
 
         if (increaseBool) {
             // Within 1 of the target, snap to the saved balance so rounding leaves no fractional
             // remainder on the label.
-            if (targetValue - originalValue <= 1) {
+            if (targetValue - shownValue <= 1) {
                 if (countingAudioSource != null && countingAudioSource.isPlaying) {
                     countingAudioSource.Stop();
                 }
                 coinsLabel.text = PlayerPrefs.GetInt("AWARDPOINTS").ToString("N0");
-                originalValue = PlayerPrefs.GetInt("AWARDPOINTS");
+                shownValue = PlayerPrefs.GetInt("AWARDPOINTS");
                 endedAnimation = true;
                 increaseBool = false;
             }
         }
 
         if (decreaseBool) {
-            if (originalValue - targetValue <= 1)
+            if (shownValue - targetValue <= 1)
             {
                 if (countingAudioSource != null && countingAudioSource.isPlaying)
                 {
                     countingAudioSource.Stop();
                 }
                 coinsLabel.text = PlayerPrefs.GetInt("AWARDPOINTS").ToString("N0");
-                originalValue = PlayerPrefs.GetInt("AWARDPOINTS");
+                shownValue = PlayerPrefs.GetInt("AWARDPOINTS");
                 endedAnimation = true;
                 decreaseBool = false;
             }
@@ -76,7 +76,7 @@ public class CoinsManagerSilver : MonoBehaviour {
     public void IncreaseCoins(int value) {
         speed = value * 0.5f;
         endedAnimation = false;
-        targetValue = originalValue + value;
+        targetValue = shownValue + value;
         increaseBool = true;
         Count();
         // The balance is saved at once. The animation only changes what the label shows.
@@ -87,7 +87,7 @@ public class CoinsManagerSilver : MonoBehaviour {
     {
         speed = value * 0.5f;
         endedAnimation = false;
-        targetValue = originalValue - value;
+        targetValue = shownValue - value;
         decreaseBool = true;
         Count();
         PlayerPrefs.SetInt("AWARDPOINTS", PlayerPrefs.GetInt("AWARDPOINTS") - value);
