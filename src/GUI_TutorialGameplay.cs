@@ -25,8 +25,8 @@ public class GUI_TutorialGameplay : MonoBehaviour
 	public UILabel descriptionLabel;
 	//Used to set TimeScale real fast
 	public GUI_PauseMenu pauseMenuScript;
-	//Controls counter
-	int counter = 0;
+	//Chosen controls: 0 tilt, 1 steering wheel, 2 buttons
+	int selectedControls = 0;
 	//Show once
 	bool once = false;
 	//Arrows
@@ -79,7 +79,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 		pauseMenuScript.ControlsTilt();
 		tutorial02.SetActive(false);
 		tutorial03.SetActive(true);
-		counter = 0;
+		selectedControls = 0;
 	}
 
 	public void SelectSteeringControls()
@@ -87,7 +87,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 		pauseMenuScript.ControlsSteering();
 		tutorial02.SetActive(false);
 		tutorial03.SetActive(true);
-		counter = 1;
+		selectedControls = 1;
 	}
 
 	public void SelectButtonControls()
@@ -95,7 +95,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 		pauseMenuScript.ControlsButtons();
 		tutorial02.SetActive(false);
 		tutorial03.SetActive(true);
-		counter = 2;
+		selectedControls = 2;
 	}
 
 	public void ManualControls()
@@ -116,8 +116,8 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void SetTextAndImage()
 	{
-		images[counter].SetActive(true);
-		descriptionLabel.text = descriptions[counter];
+		images[selectedControls].SetActive(true);
+		descriptionLabel.text = descriptions[selectedControls];
 	}
 
 	public void LastContinueButton()
