@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs: the start, the tutorials, the notices, silver coins, fuel and the affordable
+/// The menu: the start, the tutorials, the notices, silver coins, fuel and the affordable
 /// item notice.
 /// </summary>
 public class MenuTests : SceneTest

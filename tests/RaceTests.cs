@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The race scene's jobs: the gameplay tutorial, free drive and the racing checkpoint.
+/// The race scene: the gameplay tutorial, free drive and the racing checkpoint.
 /// </summary>
 public class RaceTests : SceneTest
 {
