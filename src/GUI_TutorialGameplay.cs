@@ -138,11 +138,16 @@ public class GUI_TutorialGameplay : MonoBehaviour
 		buttons[0].depth = 20;
 	}
 
+	// The button handlers only advance the walkthrough once LastContinueButton saves
+	// GameplayTutorial as 1, and until CameraChangeButton saves ButtonTutorial as 1.
+	bool ButtonWalkthroughRunning()
+	{
+		return PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1;
+	}
+
 	public void RaceButton()
 	{
-		// Each button handler only advances the walkthrough once LastContinueButton saves
-		// GameplayTutorial as 1, and until CameraChangeButton saves ButtonTutorial as 1.
-		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (ButtonWalkthroughRunning())
 		{
 			arrows[0].SetActive(false);
 			arrows[1].SetActive(true);
@@ -156,7 +161,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void BrakeButton()
 	{
-		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (ButtonWalkthroughRunning())
 		{
 			arrows[1].SetActive(false);
 			arrows[2].SetActive(true);
@@ -170,7 +175,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void NosButton()
 	{
-		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (ButtonWalkthroughRunning())
 		{
 			arrows[2].SetActive(false);
 			arrows[3].SetActive(true);
@@ -184,7 +189,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void HornButton()
 	{
-		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (ButtonWalkthroughRunning())
 		{
 			arrows[3].SetActive(false);
 			arrows[4].SetActive(true);
@@ -198,7 +203,7 @@ public class GUI_TutorialGameplay : MonoBehaviour
 
 	public void CameraChangeButton()
 	{
-		if (PlayerPrefs.GetInt("GameplayTutorial") == 1 && PlayerPrefs.GetInt("ButtonTutorial") != 1)
+		if (ButtonWalkthroughRunning())
 		{
 			PlayerPrefs.SetInt("ButtonTutorial", 1);
 			arrows[4].SetActive(false);
